@@ -1,0 +1,15 @@
+/// <summary>
+/// Progress is the persistent "SuperBonusUnlocked" counter.
+/// </summary>
+public class QuestUnlockSuperBonus : Quest
+{
+    public override void SetKeysToUse()
+	{
+		keysToUse.Add("SuperBonusUnlocked");
+	}
+
+	public override int GetRealCurrentState()
+	{
+        return QuestManager.instance.GetPersistantCounter("SuperBonusUnlocked");
+	}
+}
