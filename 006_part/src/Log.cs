@@ -83,7 +83,7 @@ public class Log : MonoBehaviour
 
         // Cells are joined with ';'. Row 0 holds the player ids, and row y+1 holds the scores at
         // second y.
-        for(int y = 0; y <= latestP; ++y)
+        for(int y = 0; y <= latestP + 1; ++y)
         {
             for (int x = 0; x < nbPlayer; ++x)
             {
@@ -94,5 +94,6 @@ public class Log : MonoBehaviour
             }
             sbHeader.AppendLine();
         }
+        Debug.Log(sbHeader.ToString());
     }
 }

@@ -15,6 +15,14 @@ public class ModeManager : MonoBehaviour
     public static int INSANE_MODE = 2;
     public static int CUSTOM_MODE = 3;
 
+    // Other names of the modes above, as the challenges call them
+    public static class ModeType
+    {
+        public static int NORMAL { get { return NORMAL_MODE; } }
+        public static int ZONEMOVE_ONLY { get { return HARD_MODE; } }
+        public static int NOCOLLISION { get { return CUSTOM_MODE; } }
+    }
+
     // Private properties
     private int currentMode;
 

@@ -17,11 +17,7 @@ public class QuestDoXpcOnce : Quest
 		return scoreInPercent;
 	}
 
-    /// <summary>
-    /// Declared virtual rather than override, so calls through a Quest reference do not use this
-    /// check.
-    /// </summary>
-    public virtual bool IsValid()
+    public override bool IsValid()
 	{
 		return GetCurrentState() >= GetObjective();
 	}

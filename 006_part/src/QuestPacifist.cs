@@ -18,11 +18,7 @@ public class QuestPacifist : Quest
 		return scoreInPercent;
 	}
 
-    /// <summary>
-    /// Declared virtual rather than override, so the zero-kill rule applies only when called on
-    /// this type.
-    /// </summary>
-    public virtual bool IsValid()
+    public override bool IsValid()
 	{
         // Both keys are unboxed to int and must be present; any kill above 0 fails the quest.
         return GetCurrentState() >= GetObjective() && (int)QuestManager.instance.GetData("killsForPacifist") <= 0;

@@ -1,0 +1,53 @@
+using UnityEngine.UI;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a fresh scene and empty settings; Load builds the game's scene as the
+/// program does. What the scripts log is kept in Logged.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter logged = new StringWriter();
+
+	protected SceneTest()
+	{
+		Console.SetOut(logged);
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Map.startCell = 0;
+		Map.hCells = 80;
+		Random.InitState(7);
+	}
+
+	public void Dispose() => Console.SetOut(console);
+
+	protected string Logged => logged.ToString();
+
+	protected static void Load()
+	{
+		Engine.Load(GameScene.Build);
+		Engine.Step(0);
+	}
+
+	protected static GameManager Game => GameManager.instance;
+	protected static Player Main => CellManager.instance.mainPlayer.GetComponent<Player>();
+	protected static Cell CellAt(int id) => CellManager.instance.GetCell(id);
+	protected static GameObject Find(string path) => Program.Lookup(path);
+	protected static string TextOf(string path) => Find(path).GetComponent<Text>().text;
+	protected static bool Triggered(string path, string name) => Find(path).GetComponent<Animator>().GetBool(name);
+
+	protected static void Press(string path)
+	{
+		Find(path).GetComponent<Button>().onClick.Invoke();
+		Engine.Step(0);
+	}
+
+	protected static void Send(string path, string method, object argument = null)
+	{
+		Find(path).SendMessage(method, argument);
+		Engine.Step(0);
+	}
+
+}
