@@ -55,8 +55,9 @@ namespace DG.Tweening
 		{
 			if (apply == null) apply = begin();
 			elapsed += dt;
-			apply(duration > 0 ? Math.Min(1f, elapsed / duration) : 1f);
-			return elapsed >= duration ? elapsed - duration : -1f;
+			bool ended = elapsed >= duration - 1e-5f;
+			apply(ended ? 1f : elapsed / duration);
+			return ended ? Math.Max(0f, elapsed - duration) : -1f;
 		}
 	}
 

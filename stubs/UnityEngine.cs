@@ -199,6 +199,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float FrameTime = 0.02f;
+		const double Epsilon = 1e-6;
 
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 		static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
@@ -267,10 +268,10 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (!c.owner) coroutines.Remove(c);
-				else if (clock >= c.wakeAt && frame >= c.wakeFrame && !Resume(c)) coroutines.Remove(c);
+				else if (clock >= c.wakeAt - Epsilon && frame >= c.wakeFrame && !Resume(c)) coroutines.Remove(c);
 			}
-			var due = doomed.FindAll(d => d.Value <= clock);
-			doomed.RemoveAll(d => d.Value <= clock);
+			var due = doomed.FindAll(d => d.Value <= clock + Epsilon);
+			doomed.RemoveAll(d => d.Value <= clock + Epsilon);
 			foreach (var d in due) DestroyNow(d.Key);
 			foreach (var d in due)
 				if (d.Key is GameObject g && !(g.transform.parent is null)) g.transform.parent.children.RemoveAll(t => t.destroyed);
