@@ -139,7 +139,7 @@ public class Cell
         // Walls block only the main player; other players can still capture wall cells.
         if (isWall && isMainPlayer) return;
 
-        if (owner > 0 && owner != playerId)
+        if (owner > 0 && owner != pPlayerId)
         {
             //old player
             Player c_ = GameManager.instance.GetPlayerById(owner);
