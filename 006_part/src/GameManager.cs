@@ -112,8 +112,9 @@ public class GameManager : MonoBehaviour
         {
             for (int dx = -1; dx <= 1; dx++)
             {
+                if (x + dx < 0 || x + dx >= cells.hCells) continue;
                 Cell cell = cells.GetCell((y + dy) * cells.hCells + x + dx);
-                if (x + dx < 0 || x + dx >= cells.hCells || cell == null || cell.captured || !cell.isSpawnable) continue;
+                if (cell == null || cell.captured || !cell.isSpawnable) continue;
                 cell.Capture(player.playerId, player.color);
                 player.ownedCells.Add(cell);
             }
