@@ -273,8 +273,8 @@ namespace UnityEngine
 			var due = doomed.FindAll(d => d.Value <= clock + Epsilon);
 			doomed.RemoveAll(d => d.Value <= clock + Epsilon);
 			foreach (var d in due) DestroyNow(d.Key);
-			foreach (var d in due)
-				if (d.Key is GameObject g && !(g.transform.parent is null)) g.transform.parent.children.RemoveAll(t => t.destroyed);
+			foreach (Transform parent in due.Select(d => (d.Key as GameObject)?.transform.parent).Where(p => !(p is null)).Distinct())
+				parent.children.RemoveAll(t => t.destroyed);
 			roots.RemoveAll(g => g.destroyed);
 		}
 
