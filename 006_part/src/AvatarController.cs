@@ -30,6 +30,7 @@ public class AvatarController : MonoBehaviour
         return avatars.FindIndex(a => a.id == id);
     }
 
+    // AvatarData is a plain class, so a missing avatar is a real null.
     AvatarData Get(string id)
     {
         return avatars.Find(a => a.id == id);
@@ -37,25 +38,21 @@ public class AvatarController : MonoBehaviour
 
     public Sprite GetTile(string id)
     {
-        AvatarData avatar = Get(id);
-        return avatar == null ? null : avatar.tile;
+        return Get(id)?.tile;
     }
 
     public Sprite GetTileBordure(string id)
     {
-        AvatarData avatar = Get(id);
-        return avatar == null ? null : avatar.tileBordure;
+        return Get(id)?.tileBordure;
     }
 
     public GameObject GetInventoryPrefab(string id)
     {
-        AvatarData avatar = Get(id);
-        return avatar == null ? null : avatar.inventoryPrefab;
+        return Get(id)?.inventoryPrefab;
     }
 
     public string GetName(string id)
     {
-        AvatarData avatar = Get(id);
-        return avatar == null ? null : avatar.name;
+        return Get(id)?.name;
     }
 }
