@@ -28,10 +28,9 @@ namespace DG.Tweening
 			return left;
 		}
 
-		/// <summary>Stops the tween; OnComplete runs only when complete is true.</summary>
-		public void Kill(bool complete = false)
+		/// <summary>Stops the tween without running OnComplete.</summary>
+		public void Kill(bool complete)
 		{
-			if (complete && !done) Advance(float.PositiveInfinity);
 			done = true;
 			DOTween.tweens.Remove(this);
 		}

@@ -12,7 +12,7 @@ namespace Facebook.Unity
 		// Settable so that a test can start from an SDK that was never initialised.
 		public static bool IsInitialized { get; set; }
 
-		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
+		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
 		{
 			IsInitialized = true;
 			onInitComplete();

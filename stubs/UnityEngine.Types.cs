@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static Vector2 one => new Vector2(1, 1);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", x, y);
 	}
 
 	public struct Vector3
@@ -26,7 +25,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
 	}
 
 	public struct Quaternion
@@ -71,7 +69,7 @@ namespace UnityEngine
 		static System.Random generator = new System.Random();
 		public static void InitState(int seed) { generator = new System.Random(seed); }
 		public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
-		public static int Range(int min, int max) => max > min ? generator.Next(min, max) : min;
+		public static int Range(int min, int max) => generator.Next(min, max);
 	}
 
 	public static class Debug
@@ -89,9 +87,9 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => values[key] = value;
 		public static void SetFloat(string key, float value) => values[key] = value;
 		public static void SetString(string key, string value) => values[key] = value;
-		public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+		public static int GetInt(string key) => values.TryGetValue(key, out object v) && v is int i ? i : 0;
+		public static float GetFloat(string key) => values.TryGetValue(key, out object v) && v is float f ? f : 0f;
+		public static string GetString(string key) => values.TryGetValue(key, out object v) && v is string s ? s : "";
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -195,7 +193,6 @@ namespace UnityEngine
 		public float duration = 1f;
 		float born = Time.time;
 		public bool IsAlive() => Time.time < born + duration;
-		internal override void Cloned() { born = Time.time; }
 	}
 
 	public class AudioClip : Object

@@ -34,7 +34,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true, prefab;
 
-		public GameObject(string name = "New Game Object") : this(name, false) { }
+		public GameObject(string name) : this(name, false) { }
 
 		internal GameObject(string name, bool prefab)
 		{
