@@ -141,7 +141,9 @@ public static class GameScene
 		inventoryController.content = Obj("Content", inventory).transform;
 		inventoryController.itemPrefab = Engine.Prefab("InventoryItem").AddComponent<InventoryQuestItemController>();
 		inventoryController.itemPrefab.gameObject.AddComponent<Animator>();
+		inventoryController.itemPrefab.gameObject.AddComponent<Button>().onClick.AddListener(inventoryController.itemPrefab.OnItemSelectClicked);
 		Obj("Avatar", inventoryController.itemPrefab.gameObject);
+		Press("Infos", inventoryController.itemPrefab.gameObject, inventoryController.itemPrefab.OnItemShowInfos);
 		inventoryController.questInfos = BuildQuestInfos();
 		Press("Close", inventory, () => inventory.SetActive(false));
 		inventory.SetActive(false);
@@ -220,17 +222,17 @@ public static class GameScene
 		list.content = Obj("Content", prefab).transform;
 		list.challengeJauge = Picture("Jauge", prefab);
 		list.challengeCounter = Label("Counter", prefab, "");
-		Press("Close", prefab, null);
+		Press("Close", prefab, list.Dismiss);
 		list.popupChallengeItem = Obj("PopupItem", prefab);
 		list.textChallengeItemTitle = Label("Title", list.popupChallengeItem, "");
 		list.textChallengeItemDesc = Label("Description", list.popupChallengeItem, "");
-		Press("Start", list.popupChallengeItem, null);
-		Press("Close", list.popupChallengeItem, null);
+		Press("Start", list.popupChallengeItem, list.BUTTON_CALLBACK_Start);
+		Press("Close", list.popupChallengeItem, list.BUTTON_CALLBACK_Close);
 		list.popupChallengeItem.SetActive(false);
 
 		GameObject item = Engine.Prefab("ChallengeItem");
-		item.AddComponent<Button>();
 		list.itemPrefab = item.AddComponent<ChallengeUIItem>();
+		item.AddComponent<Button>().onClick.AddListener(list.itemPrefab.BUTTON_CALLBACK_OnClick);
 		list.itemPrefab.backGroundRenderer = item.AddComponent<Image>();
 		list.itemPrefab.textID = Label("ID", item, "");
 		list.itemPrefab.challengeCoinsRenderer = Picture("Coins", item);
@@ -241,7 +243,7 @@ public static class GameScene
 		GameObject success = Engine.Prefab("ChallengeSuccess");
 		list.successPopupPrefab = success.AddComponent<ChallengeSuccessPopup>();
 		list.successPopupPrefab.text = Label("Text", success, "Challenge complete!");
-		Press("Close", success, null);
+		Press("Close", success, list.successPopupPrefab.BUTTON_CALLBACK_Close);
 		list.popupVictoryPrefab = success;
 		return list;
 	}
@@ -256,7 +258,7 @@ public static class GameScene
 		infos.descriptionText = Label("Description", prefab, "");
 		infos.progressionText = Label("Progression", prefab, "");
 		infos.progressionBar = Obj("ProgressionBar", prefab);
-		Press("Close", prefab, null);
+		Press("Close", prefab, infos.Dismiss);
 		return infos;
 	}
 

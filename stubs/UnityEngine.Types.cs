@@ -160,7 +160,7 @@ namespace UnityEngine
 		public void SetTrigger(string name) => values[name] = true;
 		public bool GetBool(string name) => values.TryGetValue(name, out bool v) && v;
 		public override string ToString() => string.Join(", ", values.Where(v => v.Value).Select(v => v.Key));
-		internal override void Cloned() { values = new Dictionary<string, bool>(); }
+		internal override void Cloned(Func<object, object> mapped) { values = new Dictionary<string, bool>(); }
 	}
 
 	public class Camera : Behaviour

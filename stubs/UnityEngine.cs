@@ -112,8 +112,9 @@ namespace UnityEngine
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
-		// Runs on the copy that Instantiate makes, after its fields were copied.
-		internal virtual void Cloned() { }
+		// Runs on the copy that Instantiate makes, after its fields were copied; mapped gives the copy
+		// of an object of the copied hierarchy, and any other value as it is.
+		internal virtual void Cloned(Func<object, object> mapped) { }
 	}
 
 	public class Behaviour : Component
@@ -127,7 +128,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
-		internal override void Cloned() { awoken = started = false; }
+		internal override void Cloned(Func<object, object> mapped) { awoken = started = false; }
 	}
 
 	public class Transform : Component
@@ -209,7 +210,7 @@ namespace UnityEngine
 		static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
 		internal static double clock;
 		static int frame;
-		static bool loading;
+		internal static bool loading;
 
 		/// <summary>A fresh, empty scene: every object of the old one destroyed, the clock at 0.</summary>
 		public static void Reset()
@@ -407,7 +408,6 @@ namespace UnityEngine
 				if (c is Transform) continue;
 				var k = (Component)c.Shallow();
 				k.gameObject = copy;
-				k.Cloned();
 				copy.components.Add(k);
 				map[c] = k;
 			}
@@ -441,6 +441,7 @@ namespace UnityEngine
 					f.SetValue(c, n);
 				}
 			}
+			c.Cloned(mapped);
 		}
 
 		static FieldInfo[] Fields(Type type)

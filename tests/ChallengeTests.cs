@@ -6,8 +6,8 @@ public class ChallengeTests : SceneTest
 	static void StartChallenge(int item)
 	{
 		Press("Menu/ChallengeButton");
-		Send("ChallengeUI(Clone)/Content/ChallengeItem(Clone)#" + item, "BUTTON_CALLBACK_OnClick");
-		Send("ChallengeUI(Clone)", "BUTTON_CALLBACK_Start");
+		Press("ChallengeUI(Clone)/Content/ChallengeItem(Clone)#" + item);
+		Press("ChallengeUI(Clone)/PopupItem/Start");
 	}
 
 	// Reaches the objective, then lets the success popup's 2 s pass.
@@ -39,7 +39,7 @@ public class ChallengeTests : SceneTest
 		Assert.Equal("1/10", TextOf("ChallengeUI(Clone)/Counter"));
 		Assert.Equal(0.1f, Find("ChallengeUI(Clone)/Jauge").GetComponent<Image>().fillAmount);
 
-		Send("ChallengeUI(Clone)", "Dismiss");
+		Press("ChallengeUI(Clone)/Close");
 		Assert.True(Triggered("ChallengeUI(Clone)", "Close"));
 		Engine.Step(0.7f);
 		Assert.Null(GameObject.Find("ChallengeUI(Clone)"));
@@ -52,14 +52,14 @@ public class ChallengeTests : SceneTest
 	{
 		Load();
 		Press("Menu/ChallengeButton");
-		Send("ChallengeUI(Clone)/Content/ChallengeItem(Clone)#5", "BUTTON_CALLBACK_OnClick");
+		Press("ChallengeUI(Clone)/Content/ChallengeItem(Clone)#5");
 
 		Assert.Equal("CHALLENGE 5", TextOf("ChallengeUI(Clone)/PopupItem/Title"));
 		Assert.Equal("Take 20% with inverted controls", TextOf("ChallengeUI(Clone)/PopupItem/Description"));
 		Assert.NotNull(GameObject.Find("InvertedControl(Clone)"));
 
-		Send("ChallengeUI(Clone)", "BUTTON_CALLBACK_Close");
-		Send("ChallengeUI(Clone)", "BUTTON_CALLBACK_Start");
+		Press("ChallengeUI(Clone)/PopupItem/Close");
+		Press("ChallengeUI(Clone)/PopupItem/Start");
 		Assert.False(Find("ChallengeUI(Clone)/PopupItem").activeSelf);
 		Assert.Null(GameObject.Find("InvertedControl(Clone)"));
 		Assert.False(Game.isOnChallenge);

@@ -100,17 +100,17 @@ public class QuestTests : SceneTest
 		Assert.True(Triggered(items + 15, "locked"));
 		Assert.False(Triggered(items + 6, "locked"));
 
-		Send(items + 15, "OnItemSelectClicked");
+		Press(items + 15);
 		Assert.Equal("interface_selectskin", SoundManager.Instance.source.clip.name);
 		Assert.Equal("id_PACIFIST", Game.avatarIdText);
 		Assert.Equal(22, Find("Inventory/Content").transform.childCount);
 		Assert.True(Triggered(items + 15, "selected"));
 		Assert.False(Triggered(items + 1, "selected"));
-		Send(items + 1, "OnItemSelectClicked");
+		Press(items + 1);
 		Assert.Equal(string.Empty, Game.avatarIdText);
-		Send(items + 15, "OnItemSelectClicked");
+		Press(items + 15);
 
-		Send(items + 6, "OnItemShowInfos");
+		Press(items + 6 + "/Infos");
 		Assert.Equal("interface_openmenu", SoundManager.Instance.source.clip.name);
 		Assert.Equal("Capture 100% in all", TextOf("Canvas/QuestInfos(Clone)/Description"));
 		Assert.Equal("200/100", TextOf("QuestInfos(Clone)/Progression"));
@@ -118,7 +118,7 @@ public class QuestTests : SceneTest
 		Assert.NotNull(Find("QuestInfos(Clone)/AvatarContainer/DoXPc(Clone)"));
 		Assert.Equal("DoXPc", TextOf("QuestInfos(Clone)/Name"));
 
-		Send("QuestInfos(Clone)", "Dismiss");
+		Press("QuestInfos(Clone)/Close");
 		Assert.Equal("interface_closemenu", SoundManager.Instance.source.clip.name);
 		Assert.Equal("id_PACIFIST", PlayerPrefs.GetString("avatarIdText"));
 		Assert.NotNull(Find("Menu/Avatar/Pacifist(Clone)"));

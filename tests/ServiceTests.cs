@@ -153,8 +153,7 @@ public class ServiceTests : SceneTest
 		ChallengeSuccessPopup popup = Object.Instantiate(ChallengeUI.instance.successPopupPrefab);
 		popup.Show("Well done");
 		Assert.Equal("Well done", TextOf("ChallengeSuccess(Clone)/Text"));
-		popup.BUTTON_CALLBACK_Close();
-		Engine.Step(0);
+		Press("ChallengeSuccess(Clone)/Close");
 		Assert.Null(GameObject.Find("ChallengeSuccess(Clone)"));
 	}
 }
