@@ -204,7 +204,7 @@ public class ChallengeTests : SceneTest
 	}
 
 	[Fact]
-	public void Parkour_plays_its_own_map_from_its_start_cell_and_reaching_a_finish_cell_wins()
+	public void Parkour_plays_its_own_map_from_its_start_cell_reaching_a_finish_cell_wins_and_later_maps_fill_the_default_grid()
 	{
 		Load();
 		var parkour = (Parkour)ChallengeManager.instance.challenges[6];
@@ -228,6 +228,12 @@ public class ChallengeTests : SceneTest
 		Assert.Equal(ModeManager.NORMAL_MODE, ModeManager.GetMode());
 		Assert.Equal(-1, Map.startCell);
 		Assert.False(Game.noZone || Game.noTrail || Game.stopRespawn || CellManager.instance.cellsList.Any(c => c.isWall));
+
+		// Hard mode reads its map with the default grid's 80 cells a row: the 10×10 map stands in the
+		// grid's bottom-left corner.
+		HardMap = Resources.Load("testmap") as Texture2D;
+		ModeManager.instance.ChangeMode(ModeManager.HARD_MODE, true);
+		Assert.Equal(new[] { 5843, 5844, 5845, 5923 }, CellManager.instance.cellsList.Where(c => c.isWall).Select(c => c.id));
 	}
 
 	[Fact]

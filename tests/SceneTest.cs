@@ -18,12 +18,19 @@ public abstract class SceneTest : IDisposable
 		PlayerPrefs.DeleteAll();
 		Map.startCell = 0;
 		Map.hCells = 80;
+		HardMap = null;
 		Random.InitState(7);
 	}
 
 	public void Dispose() => Console.SetOut(console);
 
 	protected string Logged => logged.ToString();
+
+	// The hard mode's map, which Map loads once and keeps.
+	protected static Texture2D HardMap
+	{
+		set => typeof(Map).GetField("levelBitmapHard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
+	}
 
 	protected static void Load()
 	{

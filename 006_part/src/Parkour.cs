@@ -88,8 +88,10 @@ public class Parkour : Challenge
 
         ModeManager.instance.ChangeMode(ModeManager.ModeType.NORMAL, false);
 
-        // -1 clears the forced start cell so normal games use their usual spawn.
+        // -1 clears the forced start cell so normal games use their usual spawn; the maps are read
+        // again with the default grid's 80 cells a row.
         Map.startCell = -1;
+        Map.hCells = 80;
     }
 
     //Fonction s'activant au début de chaque partie
