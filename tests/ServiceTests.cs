@@ -119,17 +119,19 @@ public class ServiceTests : SceneTest
 	}
 
 	[Fact]
-	public void The_score_log_records_each_player_every_second_and_exports_the_whole_table()
+	public void The_score_log_records_each_player_every_second_and_exports_the_whole_table_with_empty_cells_after_a_player_left()
 	{
 		Load();
 		Log.instance.StartCoroutine(Log.instance.LogScore());
-		Engine.Step(2.5f);
+		Engine.Step(1.5f);
+		Game.GetPlayers().First(p => !p.isPlayer).ProceedToDeath(false, true);
+		Engine.Step(1f);
 		Log.instance.export();
 
 		string[] rows = Logged.TrimEnd().Split(Environment.NewLine).TakeLast(4).ToArray();
 		Assert.Equal(string.Join(";", Log.instance.datas.Keys.Cast<int>()), rows[0]);
 		Assert.Equal(14, rows[3].Split(';').Length);
-		Assert.Equal(string.Join(";", Log.instance.datas.Keys.Cast<int>().Select(id => Game.GetPlayerById(id).score)), rows[3]);
+		Assert.Equal(string.Join(";", Log.instance.datas.Keys.Cast<int>().Select(id => Game.GetPlayerById(id)?.score)), rows[3]);
 	}
 
 	[Fact]

@@ -87,10 +87,11 @@ public class Log : MonoBehaviour
         {
             for (int x = 0; x < nbPlayer; ++x)
             {
+                // A player who left gets empty cells for the seconds after it.
                 if(x == nbPlayer - 1)
-                    sbHeader.Append(headers[x][y]);
+                    sbHeader.Append(headers[x].ElementAtOrDefault(y));
                 else
-                    sbHeader.Append(headers[x][y] + ";");
+                    sbHeader.Append(headers[x].ElementAtOrDefault(y) + ";");
             }
             sbHeader.AppendLine();
         }
