@@ -111,6 +111,7 @@ public class ChallengeTests : SceneTest
 		Assert.Equal(1, QuestManager.instance.GetPersistantCounter("challenges_unlocked"));
 		Assert.Contains("Analytics: challenge complete id=smallmap", Logged);
 		Assert.Equal(1f, Find("Main Camera/ChallengeSuccess(Clone)").transform.localPosition.z);
+		ChallengeManager.instance.IncrementData("pc_taken", 100);
 
 		Engine.Step(2.1f);
 		Assert.Null(GameObject.Find("ChallengeSuccess(Clone)"));
@@ -155,6 +156,7 @@ public class ChallengeTests : SceneTest
 			}
 			ChallengeManager.instance.AddData("pc_taken", 0);
 			Assert.True(ChallengeManager.instance.HasChallenge());
+			Assert.Contains(CellAt(310), Main.ownedCells);
 			foreach (int id in new[] { 313, 314 })
 				Main.ownedCells.Add(CellAt(id));
 			Win("pc_taken", 0);

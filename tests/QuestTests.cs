@@ -151,11 +151,20 @@ public class QuestTests : SceneTest
 		Engine.Step(0.42f);
 		Assert.False(Find("Canvas/LevelUp").activeSelf);
 		Assert.Equal(new Vector3(0, 0, 0), popup.levelIcon.position);
+		// A level-up with no avatar, while Pacifist is shown, leaves the avatar popup as it is.
+		Engine.Step(0.4f);
+		Find("Canvas/LevelUp").SetActive(true);
+		popup.LaunchLevelUp(4, 5, new List<string>());
+		Engine.Step(0.7f);
+		Press("LevelUp/LevelUpPopUp/OK");
+		Engine.Step(0.42f);
+		Assert.True(Find("AvatarUnlocked/AvatarPopUp/OK").GetComponent<Button>().interactable);
 		foreach (string name in new[] { "Pacifist", "OpenShop" })
 		{
 			Assert.Equal(name, TextOf("AvatarUnlocked/AvatarPopUp/Name"));
 			Assert.NotNull(Find("AvatarUnlocked/AvatarPopUp/Icon/" + name + "(Clone)"));
 			Engine.Step(0.4f);
+			Press("AvatarUnlocked/AvatarPopUp/OK");
 			Press("AvatarUnlocked/AvatarPopUp/OK");
 			Engine.Step(0.4f);
 		}

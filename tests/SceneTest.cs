@@ -45,9 +45,11 @@ public abstract class SceneTest : IDisposable
 	protected static string TextOf(string path) => Find(path).GetComponent<Text>().text;
 	protected static bool Triggered(string path, string name) => Find(path).GetComponent<Animator>().GetBool(name);
 
+	// As the program's press: a disabled button does nothing.
 	protected static void Press(string path)
 	{
-		Find(path).GetComponent<Button>().onClick.Invoke();
+		Button button = Find(path).GetComponent<Button>();
+		if (button.interactable) button.onClick.Invoke();
 		Engine.Step(0);
 	}
 

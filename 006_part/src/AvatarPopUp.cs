@@ -71,6 +71,8 @@ public class AvatarPopUp : MonoBehaviour
         SoundManager.Instance.Play(PaperSoundsEnum.interface_closemenu);
         var workingPosition = middle.position;
         workingPosition.y -= 5;
+        // Disabled while the move runs, so a second tap cannot dismiss the same entry again.
+        okButton.interactable = false;
 
         Sequence mySequence = DOTween.Sequence();
         mySequence.Append(transform.DOMove(workingPosition, 0.2f)).Append(transform.DOMove(end.position, 0.2f)).OnComplete(() =>

@@ -95,11 +95,11 @@ public class Cell
         destinationColor = pcolor;
 
         float duree = UnityEngine.Random.Range(0.2f, 0.8f);
+        duree = force;
         if (!anim)
         {
             duree = 0;
         }
-        duree = force;
 
         // A normal change starts from the target colour at alpha 0 and fades in. A destroy keeps
         // the current colour and fades its alpha to 0.

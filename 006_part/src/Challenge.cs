@@ -94,9 +94,8 @@ public class Challenge : MonoBehaviour {
 	}
 
 	public virtual string GetDisplayID() {
-		// id is a string, so this appends the character "1" instead of adding one, e.g. "3"
-		// becomes "31".
-		return (id + 1).ToString();
+		// The numeric id plus one, e.g. "3" shows as "4".
+		return (int.Parse(id) + 1).ToString();
 	}
 
 	public virtual string GetDescription() {

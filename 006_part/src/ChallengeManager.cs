@@ -126,8 +126,9 @@ public class ChallengeManager : MonoBehaviour {
 	// check logic to determine if the challenge is won or not
 	private void CheckCurrentChallengeResolved() {
 		// A win unlocks and starts EndChallenge, and the bar is still updated afterwards in the
-		// same call.
+		// same call. Its keys are dropped at once, so data sent during the popup wait is ignored.
 		if(currentChallenge.IsValid()) {
+			keyUsed.Clear();
 			UnlockCurrentChallenge();
 			AnalyticsManager.LogChallengeComplete(currentChallenge.id);
 			StartCoroutine(EndChallenge(true));

@@ -40,11 +40,12 @@ public class Draw : Challenge
     //Fonction pour vérifier si le joueur à rempli les conditions du challenge
     public override bool IsValid()
     {
-        List<Cell> list = mainPlayer.ownedCells;
+        List<Cell> list = mainPlayer.ownedCells.ToList();
 
         bool _needUpdateWin = false;
 
-        // Iterates a copy because matched cells are removed from both the owned list and cellsId.
+        // Matched cells are removed from a copy of the owned list, so the player keeps them, and
+        // from cellsId.
         foreach (Cell cell in list.ToArray())
         {
             if (cellsId.Contains(cell.id))

@@ -82,12 +82,8 @@ public class LevelUpPopUp : MonoBehaviour
         endLevelDisplay = newEnd;
 
         // Avatar
-        if (toUnlock.Count > 0)
-        {
-            // The caller's list is kept by reference, and an empty list leaves the previous ids in
-            // place, so avatars from an earlier level-up can show again.
-            avatarIds = toUnlock;
-        }
+        // The caller's list is kept by reference; an empty list means no avatar popup.
+        avatarIds = toUnlock;
 
         Pop();
     }
@@ -115,6 +111,7 @@ public class LevelUpPopUp : MonoBehaviour
     {
         Vector3 middleOffset = middle.position;
         middleOffset.y -= 5f;
+        okButton.interactable = false;
 
         // The icon is detached first so it flies to finalLevel on its own instead of leaving with
         // the panel.

@@ -14,6 +14,7 @@ public class MusicManager : MonoBehaviour
     public float gameDrawingVolume = 0.3f;
 
     private bool m_soundEnabled = true;
+    private Sequence startGameSequence;
     public bool SoundsEnabled
     {
         get { return m_soundEnabled; }
@@ -61,6 +62,7 @@ public class MusicManager : MonoBehaviour
 
     public void StopAllSounds()
     {
+        if (startGameSequence != null) startGameSequence.Kill(false);
         menuSource.Stop();
         startGameSource.Stop();
         gameInSource.Stop();
@@ -77,9 +79,10 @@ public class MusicManager : MonoBehaviour
     {
         StopAllSounds();
         startGameSource.Play();
-        Sequence seq = DOTween.Sequence();
-        // The game layers begin only after the intro clip's full length has elapsed.
-        seq.AppendInterval(startGameSource.clip.length).AppendCallback(PlayGame);
+        startGameSequence = DOTween.Sequence();
+        // The game layers begin only after the intro clip's full length has elapsed, unless the
+        // music changes before.
+        startGameSequence.AppendInterval(startGameSource.clip.length).AppendCallback(PlayGame);
     }
 
     public void PlayGame()

@@ -25,6 +25,11 @@ public class RemoteSettingsManager : MonoBehaviour
         StartCoroutine(Ping());
     }
 
+    void OnDestroy()
+    {
+        RemoteSettings.Updated -= OnUpdate;
+    }
+
     /// <summary>
     /// Unity passes true when the app is paused, so a fetch is forced only on resume.
     /// </summary>
