@@ -141,10 +141,9 @@ public class Cell
 
         if (owner > 0 && owner != pPlayerId)
         {
-            //old player
-            Player c_ = GameManager.instance.GetPlayerById(owner);
-            c_.ownedCells.Remove(this);
-            c_.score = c_.ownedCells.Count;
+            Player oldPlayer = GameManager.instance.GetPlayerById(owner);
+            oldPlayer.ownedCells.Remove(this);
+            oldPlayer.score = oldPlayer.ownedCells.Count;
         }
 
         if (isMainPlayer)

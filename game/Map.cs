@@ -50,17 +50,17 @@ public class Map : MonoBehaviour
     {
         if (mode == ModeManager.NORMAL_MODE || mode > ModeManager.CUSTOM_MODE) return false;
 
-        Texture2D diag = mode == ModeManager.HARD_MODE ? levelBitmapHard : levelBitmapInsane;
+        Texture2D levelBitmap = mode == ModeManager.HARD_MODE ? levelBitmapHard : levelBitmapInsane;
 
         if(mode == ModeManager.CUSTOM_MODE)
         {
-            diag = levelCustom;
+            levelBitmap = levelCustom;
         }
 
         
         // Texture rows count from the bottom, so cell row 0 reads pixel row 79. Any nonzero
         // grayscale counts as a wall.
-        float white = diag.GetPixel(cellCoord.x, hCells - 1 - cellCoord.y).grayscale;
+        float white = levelBitmap.GetPixel(cellCoord.x, hCells - 1 - cellCoord.y).grayscale;
 
         return white > 0;
     }
