@@ -25,8 +25,7 @@ public class Draw : Challenge
     {
         foreach (int id in cellsId)
         {
-            var _ctcell = CellManager.instance.GetCell(id);
-            _ctcell.sprite.color = Color.grey;
+            CellManager.instance.GetCell(id).sprite.color = Color.grey;
         }
         // Cached here; IsValid must not run before activation.
         mainPlayer = CellManager.instance.mainPlayer.GetComponent<Player>();

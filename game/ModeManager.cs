@@ -223,10 +223,8 @@ public class ModeManager : MonoBehaviour
         GameManager.instance.nbBot = 0;
 
 
-        List<Player> playersL = GameManager.instance.GetPlayers();
-
         // Loops over a copy, so the loop still works if ProceedToDeath changes the player list.
-        foreach (Player player in playersL.ToArray())
+        foreach (Player player in players.ToArray())
         {
             if (!player.isPlayer)
             {

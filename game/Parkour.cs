@@ -70,9 +70,7 @@ public class Parkour : Challenge
         // finish line.
         foreach (int id in destinationIds)
         {
-            var _ctcell = CellManager.instance.GetCell(id);
-            var _prefabInstance = _ctcell.prefabInstance;
-            SpriteRenderer _rend = _prefabInstance.GetComponent<SpriteRenderer>();
+            SpriteRenderer _rend = CellManager.instance.GetCell(id).prefabInstance.GetComponent<SpriteRenderer>();
             _rend.sprite = ModeManager.instance.finishLineSprite;
             _rend.enabled = true;
         }

@@ -23,7 +23,6 @@ public class QuestDieWithAvatarXTime : Quest
             QuestManager.instance.IncrementPersistantCounter("copKilled", 1);
         }
 
-        int result = QuestManager.instance.GetPersistantCounter("copKilled");
-        return result;
+        return QuestManager.instance.GetPersistantCounter("copKilled");
     }
 }

@@ -10,8 +10,7 @@ public class QuestKingslayer : Quest
 
 	public override int GetRealCurrentState()
 	{
-        int nbTurn = (int)QuestManager.instance.GetData("KingSlayer");
-		return nbTurn;
+        return (int)QuestManager.instance.GetData("KingSlayer");
 	}
 
     public override int GetObjective()

@@ -11,8 +11,7 @@ public class QuestTakeXCorners : Quest
 	public override int GetRealCurrentState()
 	{
         // Unboxed directly, so the key must hold an int.
-        int nbTurn = (int)QuestManager.instance.GetData("corner_taken");
-		return nbTurn;
+        return (int)QuestManager.instance.GetData("corner_taken");
 	}
 
     public override int GetObjectiveForDisplay()
