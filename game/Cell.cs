@@ -67,7 +67,7 @@ public class Cell
 	public void DrawSprite()
 	{
         // The tile is drawn at z = -1, while position keeps z = 0.
-        prefabInstance = (GameObject) Object.Instantiate(prefab, new Vector3(position.x, position.y, -1), Quaternion.identity);
+        prefabInstance = Object.Instantiate(prefab, new Vector3(position.x, position.y, -1), Quaternion.identity);
         tile = prefabInstance.GetComponent<Tile>();
         tile.id = id;
         prefabInstance.transform.SetParent(GameObject.Find("TileContainer").transform);

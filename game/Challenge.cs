@@ -90,7 +90,7 @@ public class Challenge : MonoBehaviour {
 
 	public virtual float GetProgressionPercent() {
 		// An objective of 0 gives 0/0, which is NaN as a float rather than an exception.
-		return ((float)GetCurrentStateForDisplay() / (float)GetObjectiveForDisplay());
+		return (float)GetCurrentStateForDisplay() / GetObjectiveForDisplay();
 	}
 
 	public virtual string GetDisplayID() {

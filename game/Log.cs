@@ -72,7 +72,7 @@ public class Log : MonoBehaviour
             // give [id, "5", "", "9"].
             for (int i = 0; i <= latestTime; ++i)
             {
-                header.Add(((Hashtable)p.Value)[i] + "");
+                header.Add(records[i] + "");
             }
             headers.Add(header);
 

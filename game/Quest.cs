@@ -63,7 +63,7 @@ public class Quest : MonoBehaviour
 
     public virtual float GetProgressionPercent()
     {
-        return (float)GetCurrentStateForDisplay() / (float)GetObjectiveForDisplay();
+        return (float)GetCurrentStateForDisplay() / GetObjectiveForDisplay();
     }
 
     public virtual string GetDescription()
