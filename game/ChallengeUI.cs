@@ -113,7 +113,7 @@ public class ChallengeUI : MonoBehaviour
     }
 
     public GameObject ShowChallengeSuccessPopup() {
-         GameObject popupVictoryInstance = Instantiate(popupVictoryPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+         GameObject popupVictoryInstance = Instantiate(popupVictoryPrefab, Vector3.zero, Quaternion.identity);
 		 popupVictoryInstance.transform.SetParent(Camera.main.transform);
 		 popupVictoryInstance.transform.position = Vector3.zero;
 		 // One unit in front of the camera so the popup is drawn in view.

@@ -54,7 +54,7 @@ public class MixPanelSample : MonoBehaviour
         bool shouldDestroy = false;
         // The Mixpanel object is kept when the events id is 6 to 20, or the people id is 1 or less
         // (including 0).
-        if(mixpanelEventsGeneratedID > 5 && mixpanelEventsGeneratedID <= 20)
+        if(mixpanelEventsGeneratedID > mixpanelSamplerEventsRange && mixpanelEventsGeneratedID <= 20)
         {
             shouldDestroy = true;
         }
