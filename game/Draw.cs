@@ -41,8 +41,6 @@ public class Draw : Challenge
     {
         List<Cell> list = mainPlayer.ownedCells.ToList();
 
-        bool _needUpdateWin = false;
-
         // Matched cells are removed from a copy of the owned list, so the player keeps them, and
         // from cellsId.
         foreach (Cell cell in list.ToArray())
